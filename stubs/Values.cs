@@ -55,7 +55,6 @@ namespace UnityEngine
             }
         }
 
-        public override string ToString() => eulerAngles.ToString();
     }
 
     public record struct Color(float r, float g, float b, float a = 1);
