@@ -31,7 +31,8 @@ public static class Program
         Scenes.Open();
         foreach (string step in args.SkipWhile(a => a.Contains('=')))
         {
-            Step(step.Split(':', 2)[0], step.Contains(':') ? step.Split(':', 2)[1] : "");
+            string[] parts = step.Split(':', 2);
+            Step(parts[0], parts.Length > 1 ? parts[1] : "");
             Engine.Run(1);
         }
         Print();

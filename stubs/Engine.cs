@@ -154,10 +154,10 @@ namespace UnityEngine
         static List<MonoBehaviour> Live() => GameObject.all.Where(g => g.activeSelf)
             .SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
-        /// <summary>One frame: Start once, Update, coroutines, then a pending scene load.</summary>
-        public static void Frame(float seconds = 0.02f)
+        /// <summary>One frame of 1/50 s: Start once, Update, coroutines, then a pending scene load.</summary>
+        static void Frame()
         {
-            Time.deltaTime = seconds * Time.timeScale;
+            Time.deltaTime = 0.02f * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (var b in Live().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
             foreach (var b in Live().Where(b => b.started)) Call(b, "Update");
