@@ -98,7 +98,7 @@ public static class Scenes
         menu.timeGiftButton.AddComponent<Button>().enabled = false;
         menu.timeDownText = menu.timeDowns.AddComponent<Text>();
         menu.timeDown = Add<TimeDown>("TimeDown");
-        menu.timeDownTextures = Sprites("gift", 8);
+        menu.timeDownTextures = Sprites("gift", 7);
         menu.timeDownImage = Add<Image>("timeGiftIcon");
 
         menu.moneyAD = Add<MoneyAD>("MoneyAD");

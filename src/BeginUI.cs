@@ -504,8 +504,8 @@ public class BeginUI : MonoBehaviour
         {
             int timenum = PlayerPrefs.GetInt("timedownnum");
             float remaintime = PlayerPrefs.GetFloat("remaintime");
-            // Past seven rounds the gift widget is hidden for good.
-            if (timenum > 7)
+            // Once the seventh gift is claimed the gift widget is hidden for good.
+            if (timenum > 7 || PlayerPrefs.GetInt("timedowngetnum") >= 7)
             {
                 timeDowns.SetActive(false);
             }else if(!PlayerPrefs.HasKey("timedowngetnum") && remaintime > 0)

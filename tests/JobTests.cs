@@ -225,6 +225,14 @@ public class JobTests
         PlayerPrefs.SetInt("timedownnum", 8);
         Scenes.Open();
         Assert.False(ui.timeDowns.activeSelf);
+
+        // The seventh gift claimed: the menu loaded again keeps the widget hidden and starts no round.
+        PlayerPrefs.SetInt("timedownnum", 7);
+        PlayerPrefs.SetFloat("remaintime", 0);
+        Tap("TimeDownGiftGet", "");
+        Scenes.Open();
+        Assert.False(ui.timeDowns.activeSelf);
+        Assert.False(TimeDown.Instance.canBegin);
     }
 
     [Fact]
