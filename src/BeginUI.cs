@@ -82,7 +82,7 @@ public class BeginUI : MonoBehaviour
     private void Start()
     {
         // Must run before TimeDownBeginTest and Update, which both read timeDown.
-        timeDown = TimeDown.Instance.GetComponent<TimeDown>();
+        timeDown = TimeDown.Instance;
         // Resets the mode to the first one on every menu load, so a mode picked in an earlier
         // visit does not carry over unless chosen again.
         PlayerPrefs.SetString("GameMode", "mode1_jingdian");
@@ -605,7 +605,7 @@ public class BeginUI : MonoBehaviour
 	{
 		skinButton.SetActive(true);
 		nameInput.gameObject.SetActive(true);
-		skinSystem.gameObject.SetActive(false);
+		skinSystem.SetActive(false);
 		gameModelButton.SetActive(true);
 		gameBeginButton.SetActive(true);
         moneyAD.NativeCloseAD();
@@ -641,7 +641,7 @@ public class BeginUI : MonoBehaviour
             System.DateTime day = System.DateTime.Now;
             // Dates are stored as short-date strings in the current culture and parsed back with
             // Convert.ToDateTime, so both must use the same culture.
-            string qiandaooldDay = day.ToShortDateString().ToString();
+            string qiandaooldDay = day.ToShortDateString();
             PlayerPrefs.SetString("qiandaotime", qiandaooldDay);
             qianDaoSys.SetActive(true);
         }
@@ -668,7 +668,7 @@ public class BeginUI : MonoBehaviour
                     {
                         unLockImages[i].SetActive(true);
                     }
-                    string qiandaonew = daynum.ToShortDateString().ToString();
+                    string qiandaonew = daynum.ToShortDateString();
                     PlayerPrefs.SetString("qiandaotime", qiandaonew);
                     todayImage.sprite = dayImages[testnum];
                 }
@@ -746,7 +746,7 @@ public class BeginUI : MonoBehaviour
                 int nexttimenum = levelNum[levelselfnum + 1];
                 // Progress is total points over the next threshold, not over the gap between
                 // levels, so the bar does not start empty at each level.
-                levelSlider.value = (float)levelnum / (float)nexttimenum;
+                levelSlider.value = (float)levelnum / nexttimenum;
                 levelText.text = levelnum + "/" + nexttimenum;
             }
             else

@@ -18,7 +18,7 @@ public class Build : MonoBehaviour
 
 	void Start () 
 	{
-		myBuild = this.gameObject;
+		myBuild = gameObject;
 		firstpos = myBuild.transform.position;
 		firstscale = myBuild.transform.localScale;
 		firstquaternion = myBuild.transform.rotation;
