@@ -215,8 +215,7 @@ public class BeginUI : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("playName"))
         {
-            string testName = PlayerPrefs.GetString("playName");
-            nameInput.text = testName;
+            nameInput.text = PlayerPrefs.GetString("playName");
         }
         else
         {
@@ -266,8 +265,7 @@ public class BeginUI : MonoBehaviour
         //显示选择的
         if (PlayerPrefs.HasKey("SkinChooseNum"))
         {
-            int skinnum = PlayerPrefs.GetInt("SkinChooseNum");
-            skinIntroduce.sprite = skins[skinnum];
+            skinIntroduce.sprite = skins[PlayerPrefs.GetInt("SkinChooseNum")];
         }
         SkinTest2();//繁杂的解锁系统
     }
@@ -404,8 +402,7 @@ public class BeginUI : MonoBehaviour
         // Keys "25"-"27" hold 1 once that skin was bought; they map to skin indices 24-26.
         if (PlayerPrefs.HasKey("25"))
         {
-            int playnum = PlayerPrefs.GetInt("25");
-            if(playnum == 1)
+            if (PlayerPrefs.GetInt("25") == 1)
             {
                 skinLockImages[24].SetActive(false);
                 twoFiveButton.SetActive(false);
@@ -413,8 +410,7 @@ public class BeginUI : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("26"))
         {
-            int playnum = PlayerPrefs.GetInt("26");
-            if (playnum == 1)
+            if (PlayerPrefs.GetInt("26") == 1)
             {
                 skinLockImages[25].SetActive(false);
                 twoSixButton.SetActive(false);
@@ -422,8 +418,7 @@ public class BeginUI : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("27"))
         {
-            int playnum = PlayerPrefs.GetInt("27");
-            if (playnum == 1)
+            if (PlayerPrefs.GetInt("27") == 1)
             {
                 skinLockImages[26].SetActive(false);
                 twoSevenButton.SetActive(false);
@@ -591,8 +586,7 @@ public class BeginUI : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("SkinChooseNum"))
         {
-            int skinnum = PlayerPrefs.GetInt("SkinChooseNum");
-            skinImages[skinnum].color = new Color(1, 1, 1, 1.0f);
+            skinImages[PlayerPrefs.GetInt("SkinChooseNum")].color = new Color(1, 1, 1, 1.0f);
         }
         else
         {
@@ -638,11 +632,9 @@ public class BeginUI : MonoBehaviour
         int testnum = 0;
         if (!PlayerPrefs.HasKey("qiandaonum"))
         {
-            System.DateTime day = System.DateTime.Now;
             // Dates are stored as short-date strings in the current culture and parsed back with
             // Convert.ToDateTime, so both must use the same culture.
-            string qiandaooldDay = day.ToShortDateString();
-            PlayerPrefs.SetString("qiandaotime", qiandaooldDay);
+            PlayerPrefs.SetString("qiandaotime", System.DateTime.Now.ToShortDateString());
             qianDaoSys.SetActive(true);
         }
         else if (PlayerPrefs.HasKey("qiandaotime") && PlayerPrefs.HasKey("qiandaonum"))
@@ -651,13 +643,11 @@ public class BeginUI : MonoBehaviour
             // Sign-in runs for days 0-6 only; from count 6 on the panel never opens again.
             if(testnum < 6)
             {
-                string qiandaoold = PlayerPrefs.GetString("qiandaotime");
-                System.DateTime daynumold = System.Convert.ToDateTime(qiandaoold);
+                System.DateTime daynumold = System.Convert.ToDateTime(PlayerPrefs.GetString("qiandaotime"));
                 System.DateTime daynum = System.DateTime.Now;
-                System.TimeSpan daySpan = daynum.Subtract(daynumold);
                 // Whole days elapsed; the stored date has midnight time, so any later calendar day
                 // counts as at least 1.
-                int spanday = daySpan.Days;
+                int spanday = daynum.Subtract(daynumold).Days;
                 if (spanday >= 1)
                 {
                     qianDaoSys.SetActive(true);
@@ -668,8 +658,7 @@ public class BeginUI : MonoBehaviour
                     {
                         unLockImages[i].SetActive(true);
                     }
-                    string qiandaonew = daynum.ToShortDateString();
-                    PlayerPrefs.SetString("qiandaotime", qiandaonew);
+                    PlayerPrefs.SetString("qiandaotime", daynum.ToShortDateString());
                     todayImage.sprite = dayImages[testnum];
                 }
 
@@ -774,8 +763,7 @@ public class BeginUI : MonoBehaviour
         // An "ADOnOff" value of 1 turns off the random reward; a missing key leaves it on.
         if (PlayerPrefs.HasKey("ADOnOff"))
         {
-            int adint = PlayerPrefs.GetInt("ADOnOff");
-            if(adint != 1)
+            if (PlayerPrefs.GetInt("ADOnOff") != 1)
             {
                 RangeWardTest();
             }
@@ -791,8 +779,7 @@ public class BeginUI : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("rangWardOn"))
         {
-            int rangetestint = PlayerPrefs.GetInt("rangWardOn");
-            if (rangetestint == 1)
+            if (PlayerPrefs.GetInt("rangWardOn") == 1)
             {
                 if (!PlayerPrefs.HasKey("rangeNum"))
                 {
