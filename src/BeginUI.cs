@@ -57,10 +57,10 @@ public class BeginUI : MonoBehaviour
     public Slider levelSlider;
     public Text levelText;
     /// <summary>
-    /// Cumulative thresholds per level; index i is reached once "levelnum" &gt;= levelNum[i].
+    /// Cumulative thresholds per level; index i is reached once "levelnum" &gt;= levelThresholds[i].
     /// Example: 95 is past 90 (index 3) but below 140, so level index 3 shows 95/140.
     /// </summary>
-    int[] levelNum = { 0, 20, 50, 90, 140, 200, 270, 350, 440, 540, 650, 770 };
+    int[] levelThresholds = { 0, 20, 50, 90, 140, 200, 270, 350, 440, 540, 650, 770 };
 
     [Header("计时系统")]
     public GameObject timeGift;
@@ -253,11 +253,11 @@ public class BeginUI : MonoBehaviour
         //签到解锁
         if (PlayerPrefs.HasKey("qiandaonum"))
         {
-            int testNum = PlayerPrefs.GetInt("qiandaonum");
+            int qiandaonum = PlayerPrefs.GetInt("qiandaonum");
             // Sign-in skins start at index 7; a count of n unlocks indices 7 through 7+n, so count
             // 0 already frees skin 7.
-            testNum = testNum + 7;
-            for (int i = 7; i <= testNum; i++)
+            qiandaonum = qiandaonum + 7;
+            for (int i = 7; i <= qiandaonum; i++)
             {
                 skinLockImages[i].SetActive(false);
             }
@@ -383,7 +383,7 @@ public class BeginUI : MonoBehaviour
         if (PlayerPrefs.HasKey("levelnum"))
         {
             int levelnum = PlayerPrefs.GetInt("levelnum");
-            // Thresholds match levelNum entries 90, 270 and 540; being strictly above frees skins
+            // Same values as levelThresholds 90, 270 and 540; being strictly above frees skins
             // 21, 22 and 23 cumulatively.
             if(levelnum > 540)
             {
@@ -427,14 +427,14 @@ public class BeginUI : MonoBehaviour
         //随机奖励
         if (PlayerPrefs.HasKey("rangeNum"))
         {
-            int rangnum = PlayerPrefs.GetInt("rangeNum");
-            if (rangnum > 0)
+            int rangenum = PlayerPrefs.GetInt("rangeNum");
+            if (rangenum > 0)
             {
                 // Random-reward skins occupy 27-35; clamping to 9 keeps the loop inside that
                 // block, e.g. rangeNum 3 frees 27, 28, 29.
-                rangnum = Mathf.Clamp(rangnum, 0, 9);
-                rangnum += 26;
-                for (int i = 27; i <= rangnum; i++)
+                rangenum = Mathf.Clamp(rangenum, 0, 9);
+                rangenum += 26;
+                for (int i = 27; i <= rangenum; i++)
                 {
                     skinLockImages[i].SetActive(false);
                 }
@@ -629,7 +629,7 @@ public class BeginUI : MonoBehaviour
     //签到天数的判定
     public void QiandaoDay()
     {
-        int testnum = 0;
+        int qiandaonum = 0;
         if (!PlayerPrefs.HasKey("qiandaonum"))
         {
             // Dates are stored as short-date strings in the current culture and parsed back with
@@ -639,27 +639,27 @@ public class BeginUI : MonoBehaviour
         }
         else if (PlayerPrefs.HasKey("qiandaotime") && PlayerPrefs.HasKey("qiandaonum"))
         {
-            testnum = PlayerPrefs.GetInt("qiandaonum");
+            qiandaonum = PlayerPrefs.GetInt("qiandaonum");
             // Sign-in runs for days 0-6 only; from count 6 on the panel never opens again.
-            if(testnum < 6)
+            if(qiandaonum < 6)
             {
-                System.DateTime daynumold = System.Convert.ToDateTime(PlayerPrefs.GetString("qiandaotime"));
-                System.DateTime daynum = System.DateTime.Now;
+                System.DateTime lastDay = System.Convert.ToDateTime(PlayerPrefs.GetString("qiandaotime"));
+                System.DateTime today = System.DateTime.Now;
                 // Whole days elapsed; the stored date has midnight time, so any later calendar day
                 // counts as at least 1.
-                int spanday = daynum.Subtract(daynumold).Days;
+                int spanday = today.Subtract(lastDay).Days;
                 if (spanday >= 1)
                 {
                     qianDaoSys.SetActive(true);
-                    testnum++;
+                    qiandaonum++;
                     // Reveals one unlock mark per day signed so far, including today's pending
                     // one.
-                    for(int i = 0; i < testnum; i++)
+                    for(int i = 0; i < qiandaonum; i++)
                     {
                         unLockImages[i].SetActive(true);
                     }
-                    PlayerPrefs.SetString("qiandaotime", daynum.ToShortDateString());
-                    todayImage.sprite = dayImages[testnum];
+                    PlayerPrefs.SetString("qiandaotime", today.ToShortDateString());
+                    todayImage.sprite = dayImages[qiandaonum];
                 }
 
             }
@@ -675,25 +675,25 @@ public class BeginUI : MonoBehaviour
 
     public void QianDaoQueren(string i)
     {
-        int testnum = 0;
+        int qiandaonum = 0;
         if (!PlayerPrefs.HasKey("qiandaonum"))
         {
             
         }
         else
         {
-            testnum = PlayerPrefs.GetInt("qiandaonum");
-            testnum++;
+            qiandaonum = PlayerPrefs.GetInt("qiandaonum");
+            qiandaonum++;
         }
         // The first claim stores 0; each later claim adds one, so the count trails the number of
         // claims by one.
-        PlayerPrefs.SetInt("qiandaonum", testnum);
-        unLockImages[testnum].SetActive(true);
+        PlayerPrefs.SetInt("qiandaonum", qiandaonum);
+        unLockImages[qiandaonum].SetActive(true);
         StartCoroutine(QianDaoConfirm());
 
         // Same 7+n mapping as SkinTest, so claimed skins unlock without reloading the menu.
-        testnum = testnum + 7;
-        for(int j = 7; j <= testnum; j++)
+        qiandaonum = qiandaonum + 7;
+        for(int j = 7; j <= qiandaonum; j++)
         {
             skinLockImages[j].SetActive(false);
         }
@@ -719,24 +719,24 @@ public class BeginUI : MonoBehaviour
         }else if (PlayerPrefs.HasKey("levelnum"))
         {
             int levelnum = PlayerPrefs.GetInt("levelnum");
-            int levelselfnum = 0;
-            for(int i = 0; i < levelNum.Length; i++)
+            int levelIndex = 0;
+            for(int i = 0; i < levelThresholds.Length; i++)
             {
-                if (levelnum >= levelNum[i])
+                if (levelnum >= levelThresholds[i])
                 {
-                    levelselfnum = i;
+                    levelIndex = i;
                 }
             }
             // Below the last index there is a next threshold to read at index+1; index 11 is the
             // top level.
-            if (levelselfnum < 11)
+            if (levelIndex < 11)
             {
-                levelTexture.sprite = levelImages[levelselfnum];
-                int nexttimenum = levelNum[levelselfnum + 1];
+                levelTexture.sprite = levelImages[levelIndex];
+                int nextThreshold = levelThresholds[levelIndex + 1];
                 // Progress is total points over the next threshold, not over the gap between
                 // levels, so the bar does not start empty at each level.
-                levelSlider.value = (float)levelnum / nexttimenum;
-                levelText.text = levelnum + "/" + nexttimenum;
+                levelSlider.value = (float)levelnum / nextThreshold;
+                levelText.text = levelnum + "/" + nextThreshold;
             }
             else
             {
@@ -835,9 +835,9 @@ public class BeginUI : MonoBehaviour
         moneyAD.NativeCloseAD();
     }
 
-    public void setCloseModelBtn(bool isb)
+    public void setCloseModelBtn(bool active)
     {
-        closeModelBtn.gameObject.SetActive(isb);
+        closeModelBtn.gameObject.SetActive(active);
     }
 
     public void closeSkin()
@@ -846,8 +846,8 @@ public class BeginUI : MonoBehaviour
         moneyAD.NativeCloseAD();
     }
 
-    public void setCloseSkinBtn(bool isb)
+    public void setCloseSkinBtn(bool active)
     {
-        closeSkinBtn.gameObject.SetActive(isb);
+        closeSkinBtn.gameObject.SetActive(active);
     }
 }

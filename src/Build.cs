@@ -14,7 +14,7 @@ public class Build : MonoBehaviour
 	bool isfall;
 
     string gameModel;
-    int lineTime;
+    int backDelay;
 
 	void Start () 
 	{
@@ -27,7 +27,7 @@ public class Build : MonoBehaviour
         gameModel = PlayerPrefs.GetString("GameMode");
 
         // Random 40-59 seconds per building, so fallen buildings do not all come back at once.
-        lineTime = Random.Range(40,60);
+        backDelay = Random.Range(40,60);
     }
 	void Update () 
 	{
@@ -39,7 +39,7 @@ public class Build : MonoBehaviour
 			isfall = true;
 			backtime = 0;
 		}
-		if (backtime >lineTime && isfall)
+		if (backtime >backDelay && isfall)
 		{
             // In "mode3_sudu" fallen buildings stay gone.
             if (gameModel != "mode3_sudu")

@@ -6,7 +6,7 @@ public class CameraFollow : MonoBehaviour {
 	public GameObject player;//跟随的目标
 	
 	Vector3 offset;
-	Vector3 tempPostion;
+	Vector3 tempPosition;
 	public PlayControl playControl;
 	public float dis;
 	float distance;//摄像机和目标的距离
@@ -21,15 +21,15 @@ public class CameraFollow : MonoBehaviour {
 		// distance.
 		offset = new Vector3(0,16.65f,-11.7f) - (new Vector3(0,-0.07f,0));
 		distance = offset.magnitude;//长度 
-		tempPostion = cam.transform.position;
+		tempPosition = cam.transform.position;
 	}
 	
 	void Update () {
         //每帧赋值摄像机的距离算出摄像机的位置
-		Vector3 currentPostion = offset.normalized*(distance+playControl.scalelevel*dis) + player.transform.position;
+		Vector3 currentPosition = offset.normalized*(distance+playControl.scalelevel*dis) + player.transform.position;
         //平滑过渡到目标点
-		tempPostion = Vector3.Lerp(tempPostion,currentPostion,10.0f*Time.deltaTime);	
-		cam.transform.position = tempPostion;
+		tempPosition = Vector3.Lerp(tempPosition,currentPosition,10.0f*Time.deltaTime);	
+		cam.transform.position = tempPosition;
         // The initial rotation is put back every frame, so the camera never turns with the target
         // after the LookAt in Start.
         cam.transform.rotation = camFirstRotate;
