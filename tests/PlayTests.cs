@@ -9,13 +9,13 @@ using Xunit;
 // The engine's state is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job of ../shared/JOBS.md, through the example's scenes, then the rules they rest on.</summary>
-public class JobTests
+/// <summary>One test for each thing a player does, through the example's scenes, then the rules they rest on.</summary>
+public class PlayTests
 {
     readonly StringWriter log = new StringWriter();
     static BeginUI ui => Scenes.menu;
 
-    public JobTests()
+    public PlayTests()
     {
         PlayerPrefs.DeleteAll();
         Console.SetOut(log);
