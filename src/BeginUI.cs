@@ -402,7 +402,8 @@ public class BeginUI : MonoBehaviour
         // Keys "25"-"27" hold 1 once that skin was bought; they map to skin indices 24-26.
         if (PlayerPrefs.HasKey("25"))
         {
-            if (PlayerPrefs.GetInt("25") == 1)
+            int playnum = PlayerPrefs.GetInt("25");
+            if(playnum == 1)
             {
                 skinLockImages[24].SetActive(false);
                 twoFiveButton.SetActive(false);
@@ -410,7 +411,8 @@ public class BeginUI : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("26"))
         {
-            if (PlayerPrefs.GetInt("26") == 1)
+            int playnum = PlayerPrefs.GetInt("26");
+            if (playnum == 1)
             {
                 skinLockImages[25].SetActive(false);
                 twoSixButton.SetActive(false);
@@ -418,7 +420,8 @@ public class BeginUI : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("27"))
         {
-            if (PlayerPrefs.GetInt("27") == 1)
+            int playnum = PlayerPrefs.GetInt("27");
+            if (playnum == 1)
             {
                 skinLockImages[26].SetActive(false);
                 twoSevenButton.SetActive(false);
